@@ -75,6 +75,10 @@ public class StoreManager : MonoBehaviour {
 	void Awake() {
 		mLoader = new StoreDataLoader();
 		mLoader.load();
+
+		// 課金の応答
+		GoogleIAB.purchaseSucceededEvent -= OnPurchaseSucceeded;
+		GoogleIAB.purchaseSucceededEvent += OnPurchaseSucceeded;
 		
 		mObjCameraScroll = GameObject.Find("CameraScroll");
 		mUIDraggableCamera = mObjCameraScroll.GetComponent<UIDraggableCamera>();
@@ -421,6 +425,18 @@ public class StoreManager : MonoBehaviour {
 		SoundManager.Play(SoundManager.SE.YES);
 	}
 	
+	/// <summary>
+	/// A paid coin pack adds its coins, in the order of the product ids, and saves.
+	/// </summary>
+	static void OnPurchaseSucceeded( string productId ) {
+		string[] products = { GameDefine.ANDROID_PURCHASE_COINS01, GameDefine.ANDROID_PURCHASE_COINS02, GameDefine.ANDROID_PURCHASE_COINS03, GameDefine.ANDROID_PURCHASE_COINS04 };
+		int index = System.Array.IndexOf( products, productId );
+		if( 0 <= index ) {
+			GameData.AddCoin( mItemCoinsCostList[index] );
+			GameData.Save();
+		}
+	}
+
 	public static void Load() {
 	}
 

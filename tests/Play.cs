@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A game started through the host's builders in a fresh process state, driven by typed commands.
+/// </summary>
+public sealed class Play : IDisposable
+{
+	static readonly Type[] mStatics = { typeof(GameData), typeof(GameParam), typeof(ScoreManager), typeof(TutorialManager), typeof(SceneMenu), typeof(FieldManager) };
+	readonly TextWriter mConsole = Console.Out;
+	public readonly StringWriter Output = new StringWriter();
+	public readonly string Prefs;
+
+	/// <summary>A new process: statics as at load, then the scene with its saved progress.</summary>
+	public Play(string scene, string prefs = null, Action before = null)
+	{
+		Prefs = prefs ?? Path.GetTempFileName();
+		if (prefs == null) File.Delete(Prefs);
+		foreach (Type type in mStatics) type.TypeInitializer?.Invoke(null, null);
+		GoogleIAB.AnswerPaidForTest(false);
+		Engine.Errors.Clear();
+		UnityEngine.Random.seed = 1;
+		PlayerPrefs.path = Prefs;
+		Console.SetOut(Output);
+		Program.Out = Output;
+		if (before != null) { GameData.Init(); before(); }
+		Program.Start(scene);
+	}
+
+	public Play Do(params string[] lines)
+	{
+		foreach (string line in lines) Program.Execute(line);
+		return this;
+	}
+
+	public T Find<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
+	public string Text(string name) { return Find<UILabel>(name).text; }
+	public bool Active(string name) { return GameObject.Find(name) != null; }
+	public PlayerControll Player { get { return Find<PlayerControll>("player"); } }
+
+	/// <summary>Output written since the last call.</summary>
+	public string Take()
+	{
+		string text = Output.ToString();
+		Output.GetStringBuilder().Clear();
+		return text;
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(mConsole);
+		Assert.Empty(Engine.Errors);
+	}
+}
