@@ -56,7 +56,7 @@ public static class Builders
 
 	public static void BuildMenu()
 	{
-		Obj("MainCamera").AddComponent<Camera>();
+		Obj("MainCamera").AddComponent<Camera>().orthographicSize = 320;
 		GameObject root = Obj("UIRoot");
 		root.layer = LAYER_UI;
 		GameObject scene = Obj("SceneMenu");

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -12,6 +14,7 @@ using Xunit;
 public sealed class Play : IDisposable
 {
 	static readonly Type[] mStatics = { typeof(GameData), typeof(GameParam), typeof(ScoreManager), typeof(TutorialManager), typeof(SceneMenu), typeof(FieldManager) };
+	static List<KeyValuePair<FieldInfo, object>> mInitial;
 	readonly TextWriter mConsole = Console.Out;
 	public readonly StringWriter Output = new StringWriter();
 	public readonly string Prefs;
@@ -21,7 +24,14 @@ public sealed class Play : IDisposable
 	{
 		Prefs = prefs ?? Path.GetTempFileName();
 		if (prefs == null) File.Delete(Prefs);
-		foreach (Type type in mStatics) type.TypeInitializer?.Invoke(null, null);
+		if (mInitial == null)
+		{
+			mInitial = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Type type in mStatics)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!field.IsLiteral && !field.IsInitOnly) mInitial.Add(new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))));
+		}
+		foreach (KeyValuePair<FieldInfo, object> entry in mInitial) entry.Key.SetValue(null, Copy(entry.Value));
 		GoogleIAB.AnswerPaidForTest(false);
 		Engine.Errors.Clear();
 		UnityEngine.Random.seed = 1;
@@ -30,6 +40,12 @@ public sealed class Play : IDisposable
 		Program.Out = Output;
 		if (before != null) { GameData.Init(); before(); }
 		Program.Start(scene);
+	}
+
+	static object Copy(object value)
+	{
+		if (value is IList list && value is not Array) return Activator.CreateInstance(value.GetType(), list);
+		return value is Array array ? array.Clone() : value;
 	}
 
 	public Play Do(params string[] lines)
