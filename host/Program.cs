@@ -35,6 +35,7 @@ public static class Program
 	{
 		Debug.enabled = false;
 		Time.timeScale = 1f;
+		mStickDown = false;
 		Builders.Register();
 		Engine.LoadScene(scene);
 		Engine.Frame();

@@ -172,8 +172,10 @@ public class PlayerControll : MachineControll {
 		return true;
 	}
 
+	/// <summary>A dead machine takes no hit either.</summary>
 	public bool IsInvincible() {
-		return mEffectControll.GetState() == EffectControll.STATE_INVINCIBLE
+		return IsDead()
+			|| mEffectControll.GetState() == EffectControll.STATE_INVINCIBLE
 			|| mEffectControll.GetNextState() == EffectControll.STATE_INVINCIBLE;
 	}
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -58,6 +59,21 @@ public sealed class Play : IDisposable
 	public string Text(string name) { return Find<UILabel>(name).text; }
 	public bool Active(string name) { return GameObject.Find(name) != null; }
 	public PlayerControll Player { get { return Find<PlayerControll>("player"); } }
+
+	/// <summary>Places an enemy as a wave does and returns it after its first frame.</summary>
+	public EnemyControll Spawn(EnemyManager.ID id, float x, float z = 0)
+	{
+		EnemyManager.AssignEnemy(id, new Vector3(x, 0, z), Vector3.zero);
+		Object[] all = Object.FindObjectsOfType(typeof(EnemyControll));
+		Do("frames 1");
+		return (EnemyControll)all[all.Length - 1];
+	}
+
+	/// <summary>A game past its first tutorial, with the given setup.</summary>
+	public static Play Game(Action before = null)
+	{
+		return new Play("SceneGame", null, () => { GameData.SetFirstPlay(true); if (before != null) before(); });
+	}
 
 	/// <summary>Output written since the last call.</summary>
 	public string Take()
