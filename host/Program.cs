@@ -103,7 +103,7 @@ public static class Program
 		Frames(1);
 	}
 
-	/// <summary>Prints the active panels, the text of every active label and each machine.</summary>
+	/// <summary>Prints the active panels, the text of every active label, the buttons that take a click and each machine.</summary>
 	public static void Show()
 	{
 		Out.WriteLine("== " + Engine.loadedLevelName + " ==");
@@ -111,6 +111,8 @@ public static class Program
 			if (t.name.StartsWith("Panel")) Out.WriteLine("panel " + t.name);
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
 			if (label.text != string.Empty) Out.WriteLine("label " + label.name + ": " + label.text.Replace("\n", " "));
+		Out.WriteLine("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(UIButton)).Cast<UIButton>()
+			.Where(b => b.isEnabled).Select(b => b.name).Distinct()));
 		foreach (MachineControll machine in UnityEngine.Object.FindObjectsOfType(typeof(MachineControll)))
 			Out.WriteLine(string.Format("machine {0} {1} life {2}/{3} state {4}", machine.name, machine.transform.position, (int)machine.mLife, (int)machine.mLifeMax, machine.GetState()));
 	}
