@@ -315,9 +315,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; Console.WriteLine("sound: " + clip.name); }
-		public void Stop() { isPlaying = false; }
+		public void Play() { Console.WriteLine("sound: " + clip.name); }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip oneShot, float volume) { Console.WriteLine("sound: " + oneShot.name); }
 	}
 }
