@@ -56,7 +56,9 @@ public static class Builders
 
 	public static void BuildMenu()
 	{
-		Obj("MainCamera").AddComponent<Camera>().orthographicSize = 320;
+		GameObject camera = Obj("MainCamera");
+		camera.AddComponent<Camera>().orthographicSize = 320;
+		camera.AddComponent<UICamera>().eventReceiverMask = 1 << LAYER_UI;
 		GameObject root = Obj("UIRoot");
 		root.layer = LAYER_UI;
 		GameObject scene = Obj("SceneMenu");
@@ -116,6 +118,7 @@ public static class Builders
 		Obj("LightMain").AddComponent<Light>();
 		GameObject cameraUI = Obj("CameraUI");
 		cameraUI.AddComponent<Camera>().orthographicSize = 320;
+		cameraUI.AddComponent<UICamera>().eventReceiverMask = 1 << LAYER_UI;
 		GameObject root = Obj("UIRoot");
 		root.layer = LAYER_UI;
 		GameObject scene = Obj("SceneGame");

@@ -112,7 +112,7 @@ public static class Program
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
 			if (label.text != string.Empty) Out.WriteLine("label " + label.name + ": " + label.text.Replace("\n", " "));
 		Out.WriteLine("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType(typeof(UIButton)).Cast<UIButton>()
-			.Where(b => b.isEnabled).Select(b => b.name).Distinct()));
+			.Where(b => UICamera.Takes(b.gameObject)).Select(b => b.name).Distinct()));
 		foreach (MachineControll machine in UnityEngine.Object.FindObjectsOfType(typeof(MachineControll)))
 			Out.WriteLine(string.Format("machine {0} {1} life {2}/{3} state {4}", machine.name, machine.transform.position, (int)machine.mLife, (int)machine.mLifeMax, machine.GetState()));
 	}

@@ -350,7 +350,7 @@ public class StoreManager : MonoBehaviour {
 	// Ngui Button enable
 	public static void SetButtonEnabled(bool isEnable) {
 		// Layer 8 makes buttons clickable and layer 18 takes them out of input while the dialog is
-		// up; this touches every UIButton in the scene, dialog buttons included.
+		// up; this touches every active UIButton, so the dialog, still hidden here, keeps layer 8.
 		UIButton[] buttonArray = FindObjectsOfType(typeof(UIButton)) as UIButton[];
 		foreach(UIButton item in buttonArray) {
 			if(isEnable) {

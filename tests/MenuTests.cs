@@ -86,6 +86,8 @@ public class MenuTests
 			play.Do("click TitleButtonShop", "click PHANTOM/ButtonBuy");
 			Assert.Equal(1000, GameData.GetCoin());
 			Assert.True(StoreManager.IsShowDialog() && play.Active("ButtonDialogYes"));
+			play.Do("click ButtonCategoryWeapon", "click ShopButtonBack");
+			Assert.True(play.Active("00_machine") && play.Active("PanelShop"));
 			play.Do("click ButtonDialogNo");
 			Assert.False(StoreManager.IsShowDialog() || play.Active("ButtonDialogYes"));
 			Assert.True(play.Active("00_machine"));

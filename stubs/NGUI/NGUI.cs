@@ -74,11 +74,17 @@ public class UICamera : MonoBehaviour
 
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 
-	/// <summary>A disabled button takes no touch.</summary>
-	static bool Takes(GameObject target)
+	/// <summary>The layers whose objects this camera sends touches to.</summary>
+	public int eventReceiverMask = -1;
+
+	/// <summary>A touch reaches an object on a layer of an active camera's event mask; a disabled button takes none.</summary>
+	public static bool Takes(GameObject target)
 	{
 		UIButton button = target.GetComponent<UIButton>();
-		return button == null || button.isEnabled;
+		if (button != null && !button.isEnabled) return false;
+		foreach (UICamera camera in FindObjectsOfType(typeof(UICamera)))
+			if ((camera.eventReceiverMask & (1 << target.layer)) != 0) return true;
+		return false;
 	}
 
 	public static void Press(GameObject target, bool isPressed, Vector2 pos)
