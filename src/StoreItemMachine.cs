@@ -388,6 +388,11 @@ public class StoreItemMachine : StoreItem
 			else
 			{
 				result = GameData.TryPurchaseColor( mStoreData.mIndex, mSelectColor, mPurchaseCoin );
+				// 購入した色を装備する
+				if ( result )
+				{
+					GameData.SetEquipmentColor( mStoreData.mIndex, mSelectColor );
+				}
 			}
 			if ( result )
 			{
@@ -424,12 +429,16 @@ public class StoreItemMachine : StoreItem
 		StoreManager.UpdateStoreItemStatus( mStoreData.mType );
 	}
 	/// <summary>
-	/// Each colour button also equips this vehicle and colour right away, whether or not the colour
-	/// has been bought.
+	/// Each colour button also equips this vehicle in that colour when the colour is owned; an
+	/// unowned colour is only selected, to be bought with the buy button.
 	/// </summary>
 	private void OnNguiButtonColorA()
 	{
 		OnNguiButtonColor( GameData.ITEM_COLOR.A );
+		if ( GameData.IsPurchaseMachineColor( mStoreData.mIndex, mSelectColor ) == false )
+		{
+			return;
+		}
 		GameData.SetEquipment( this.mStoreData.mType, this.mStoreData.mIndex );
 		GameData.SetEquipmentColor( this.mStoreData.mIndex, mSelectColor );
 		SoundManager.Play( SoundManager.SE.AIM_02 , 1.0f );
@@ -438,6 +447,10 @@ public class StoreItemMachine : StoreItem
 	private void OnNguiButtonColorB()
 	{
 		OnNguiButtonColor( GameData.ITEM_COLOR.B );
+		if ( GameData.IsPurchaseMachineColor( mStoreData.mIndex, mSelectColor ) == false )
+		{
+			return;
+		}
 		GameData.SetEquipment( this.mStoreData.mType, this.mStoreData.mIndex );
 		GameData.SetEquipmentColor( this.mStoreData.mIndex, mSelectColor );
 		SoundManager.Play( SoundManager.SE.AIM_02 , 1.0f );
@@ -446,6 +459,10 @@ public class StoreItemMachine : StoreItem
 	private void OnNguiButtonColorC()
 	{
 		OnNguiButtonColor( GameData.ITEM_COLOR.C );
+		if ( GameData.IsPurchaseMachineColor( mStoreData.mIndex, mSelectColor ) == false )
+		{
+			return;
+		}
 		GameData.SetEquipment( this.mStoreData.mType, this.mStoreData.mIndex );
 		GameData.SetEquipmentColor( this.mStoreData.mIndex, mSelectColor );
 		SoundManager.Play( SoundManager.SE.AIM_02 , 1.0f );

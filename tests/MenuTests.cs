@@ -66,15 +66,19 @@ public class MenuTests
 			Assert.Equal("active", play.Find<UISprite>("PHANTOM/objFrameItemStatus/SpriteItemStatus").spriteName);
 			Assert.Equal(Color.clear, play.Find<UISprite>("GENERAL/objFrameItemStatus/SpriteItemStatus").color);
 
-			// colour B: shown at its price, bought, then equipped with it
+			// colour B: shown at its price but not worn, bought and worn; an owned colour is worn at a click
 			play.Do("click PHANTOM/objFrameParam/objFrameParamColor/ButtonColorB");
 			Assert.Equal("40,000", play.Text("PHANTOM/objFrameCoin/LableCoin"));
 			Assert.Equal("locked", play.Find<UISprite>("PHANTOM/objFrameItemStatus/SpriteItemStatus").spriteName);
+			Assert.Equal(0, GameData.GetEquipmentColor(1));
 			play.Do("click PHANTOM/ButtonBuy");
 			Assert.Equal(10000000 - 240000, GameData.GetCoin());
 			Assert.True(GameData.IsPurchaseMachineColor(1, 1));
 			Assert.Equal(1, GameData.GetEquipmentColor(1));
+			Assert.Equal("active", play.Find<UISprite>("PHANTOM/objFrameItemStatus/SpriteItemStatus").spriteName);
 			Assert.False(play.Find<UIButton>("PHANTOM/ButtonBuy").isEnabled);
+			play.Do("click PHANTOM/objFrameParam/objFrameParamColor/ButtonColorA");
+			Assert.Equal(0, GameData.GetEquipmentColor(1));
 		}
 	}
 
