@@ -32,8 +32,8 @@ public class CoinCounter
 	{
 		mTarget = target;
 
-		// A count already in motion keeps its step size; only a new roll picks one.
-		if(mPower == 0 && mTarget != mCount)
+		// Each new target picks its step from the count shown, so the roll lands within timer frames.
+		if(mTarget != mCount)
 		{
 			// Integer division: a gap smaller than timer gives a step of 0, e.g. 20/30 = 0, and
 			// Run then jumps straight to the target.

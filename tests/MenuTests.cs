@@ -187,11 +187,12 @@ public class MenuTests
 		using (Play play = new Play("SceneMenu", before: Rich))
 		{
 			prefs = play.Prefs;
-			play.Do("click TitleButtonShop", "click HAWK/ButtonBuy", "click HAWK/ButtonBuy", "click ButtonCategoryItem", "click ITEM DROP UP/ButtonBuy");
+			// the label lands on the balance when a purchase comes during a roll
+			play.Do("click TitleButtonShop", "click ButtonCategoryItem", "click ITEM DROP UP/ButtonBuy", "click ButtonCategoryMachine", "click HAWK/ButtonBuy", "click HAWK/ButtonBuy");
 			play.Do("frames 1");
 			int shown = int.Parse(play.Text("ShopLabelCoin").Replace(",", ""));
 			Assert.True(shown < 10000000 && shown > GameData.GetCoin());
-			play.Do("frames 40");
+			play.Do("frames 30");
 			Assert.Equal(GameData.GetCoin().ToString("N0"), play.Text("ShopLabelCoin"));
 			play.Do("click ShopButtonBack");
 		}
