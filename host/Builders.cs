@@ -188,12 +188,14 @@ public static class Builders
 		foreach (string name in new[] { "Enemy00", "Enemy01" })
 		{
 			GameObject bit = Machine(name, templates);
+			bit.layer = (int)GameParam.LAYER.L10_ENEMY;
 			bit.GetComponent<BoxCollider>().center = Vector3.zero;
 			bit.GetComponent<BoxCollider>().size = new Vector3(1.5f, 3, 1.5f);
 		}
 		foreach (string name in new[] { "Enemy05", "Enemy06", "Enemy07" })
 		{
 			GameObject tank = Machine(name, templates);
+			tank.layer = (int)GameParam.LAYER.L10_ENEMY;
 			tank.GetComponent<BoxCollider>().size = new Vector3(1.5f, 2, 1.5f);
 			Obj("Muzzle", tank, 0, 1.2f, 0.8f);
 		}

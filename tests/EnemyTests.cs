@@ -30,10 +30,11 @@ public class EnemyTests
 	{
 		using (Play play = Play.Game())
 		{
-			EnemyControll bit = play.Spawn(EnemyManager.ID.A00_BIT, 9);
+			// spawned outside the start area's gate A, it comes in
+			EnemyControll bit = play.Spawn(EnemyManager.ID.A00_BIT, -9);
 			play.Take();
 			play.Do("frames 400");
-			Assert.InRange(bit.transform.position.x, 2.5f, 4.5f);
+			Assert.InRange(bit.transform.position.x, -4.5f, -2.5f);
 			Assert.Contains("sound: GRENADE", play.Take());
 			Assert.True(play.Player.mLife < play.Player.mLifeMax);
 			bit.Damage(GameParam.DIRECTION.RIGHT, Kill);
@@ -50,11 +51,11 @@ public class EnemyTests
 	{
 		using (Play play = Play.Game())
 		{
-			EnemyControll tank = play.Spawn(EnemyManager.ID.B02_TANK, 12);
+			EnemyControll tank = play.Spawn(EnemyManager.ID.B02_TANK, -12);
 			play.Take();
 			play.Do("frames 400");
-			Assert.InRange(tank.transform.position.x, 3.5f, 4.5f);
-			Assert.Equal(-90, tank.transform.eulerAngles.y);
+			Assert.InRange(tank.transform.position.x, -4.5f, -3.5f);
+			Assert.Equal(90, tank.transform.eulerAngles.y);
 			string output = play.Take();
 			Assert.Contains("sound: RAILGUN", output);
 			Assert.DoesNotContain("sound: GRENADE", output);
