@@ -176,9 +176,10 @@ public class FieldManager : MonoBehaviour {
 	public static void Load()
 	{
 		EnemyManager.mObjectPlayer = FieldManager.mObjectPlayer;
-		// mAreaProgress resets here but mOffset does not, so a second Load keeps placing chips
-		// further along.
+		// mAreaProgress and the wave order reset here but mOffset does not, so a second Load keeps
+		// placing chips further along.
 		mAreaProgress = 0;
+		mListEnemyOrder.Clear();
 
 		// Area & Gate.
 		LoadChip();

@@ -56,6 +56,7 @@ public class SceneGame : SceneBase {
 		BgmManager.Play(true);
 		
 		ScoreManager.Reset();
+		HudManager.UpdateLabelKillCount();
 		
 		// Rates go back to normal before CheckConsumeItem, so boosts from a past session never
 		// carry over.

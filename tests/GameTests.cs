@@ -162,9 +162,17 @@ public class GameTests
 			Assert.True(play.Active("PanelPause"));
 			play.Do("escape", "frames 1");
 			Assert.False(play.Active("PanelPause"));
-			play.Do("escape", "click PauseButtonRestart", "frames 1");
+			// a restart from inside a wave with a kill starts clean
+			WalkInto(play, 17);
+			EnemyControll enemy = (EnemyControll)Object.FindObjectsOfType(typeof(EnemyControll))[0];
+			enemy.Damage(GameParam.DIRECTION.RIGHT, new DamageData(1000, DamageData.TYPE_ATTACK.RANGE, DamageData.TYPE_DAMAGE.NORMAL, SoundManager.SE.HIT_03));
+			play.Do("frames 100", "escape", "click PauseButtonRestart", "frames 1");
 			Assert.Equal(1, Time.timeScale);
 			Assert.True(play.Active("PanelHud") && play.Player.mLife > 0);
+			Assert.Equal("0", play.Text("HudLabelKillCount"));
+			play.Do("frames 5");
+			Assert.Equal(0, EnemyManager.GetCountEnemy());
+			Assert.False(FieldManager.mListArea[0].mObjectGateB.activeSelf);
 			play.Do("escape", "click PauseButtonTitle", "frames 500");
 			Assert.True(play.Active("PanelResult"));
 		}
