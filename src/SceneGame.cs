@@ -82,6 +82,7 @@ public class SceneGame : SceneBase {
 		mObjLight =GameObject.Find( "LightMain" );
 		WeatherManager.Setup( mObjCamera, mObjLight );
 		WeatherManager.SetWeather( WeatherManager.ID.DAYTIME );
+		WeatherManager.SetAutoChange( false );
 		
 		
 		//Gui

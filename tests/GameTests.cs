@@ -55,6 +55,10 @@ public class GameTests
 			play.Do("frames " + (int)((WeatherManager.CYCLE_TIME + 60) * 50));
 			Camera camera = play.Find<Camera>("Camera3D");
 			Assert.True(Mathf.Abs(camera.backgroundColor.b - WeatherManager.mWeatherData[0].mBackGroundColorB) < Mathf.Abs(camera.backgroundColor.b - WeatherManager.mWeatherData[3].mBackGroundColorB));
+
+			// a normal round after it keeps its daytime
+			play.Do("escape", "click PauseButtonTitle", "frames 500", "click ResultButtonTitle", "click TitleButtonStart", "frames " + (int)((WeatherManager.CYCLE_TIME + 10) * 50));
+			Assert.Equal(WeatherManager.mWeatherData[0].mBackGroundColorB, play.Find<Camera>("Camera3D").backgroundColor.b);
 		}
 	}
 
