@@ -183,8 +183,9 @@ public class SceneGame : SceneBase {
 				mObjPanelResult.SetActive (true);
 				
 				//new record!!
-				if (GameData.GetScoreBestGame() != 0 &&
-				   GameData.GetScoreBestGame() < ScoreManager.GetScore()) {
+				int scoreBest = GameParam.IsSurvivalMode() ? GameData.GetScoreBestSurvival() : GameData.GetScoreBestGame();
+				if (scoreBest != 0 &&
+				   scoreBest < ScoreManager.GetScore()) {
 					Debug.Log ("New Record !!");
 					mObjScoreBest.SetActive(true);
 				} else {

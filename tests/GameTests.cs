@@ -185,7 +185,7 @@ public class GameTests
 	[Fact]
 	public void KnockOutEndsInTheResult()
 	{
-		using (Play play = Play.Game(() => { GameData.UpdateScoreBestGame(100); GameData.SetCoin(5); }))
+		using (Play play = Play.Game(() => { GameData.UpdateScoreBestGame(100); GameData.UpdateScoreBestSurvival(999999); GameData.SetCoin(5); }))
 		{
 			ScoreManager.AddKill();
 			ScoreManager.AddRangeKill();
@@ -210,8 +210,14 @@ public class GameTests
 
 			play.Do("click ResultButtonShop", "frames 2");
 			Assert.True(play.Active("PanelShop"));
-			play.Do("click ShopButtonBack", "click TitleButtonStart", "frames 2");
+			// survival: 200 beats the normal best but not the survival best
+			play.Do("click ShopButtonBack", "click TitleButtonSurvival", "frames 2");
 			Assert.Equal("SceneGame", Engine.loadedLevelName);
+			ScoreManager.AddKill();
+			ScoreManager.AddKill();
+			play.Do("escape", "click PauseButtonTitle", "frames 500");
+			Assert.Equal("200", play.Text("ResultLabelScoreText"));
+			Assert.False(play.Active("ResultSpriteScoreRecord"));
 		}
 	}
 
