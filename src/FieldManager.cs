@@ -233,8 +233,11 @@ public class FieldManager : MonoBehaviour {
 		mListArea[0].SetNextState(AreaControll.STATE.CURRENT);
 		mListArea[1].SetNextState(AreaControll.STATE.NEXT );
 
-		// 進むべき方向を知らせる矢印を表示する
-		HudManager.mGuideArrow.SetNextState( ControllGuideArrow.STATE.ACTIVE );
+		// 進むべき方向を知らせる矢印を表示する (生き残りモードでは最初のエリアのゲートが開かない)
+		if( !GameParam.IsSurvivalMode() )
+		{
+			HudManager.mGuideArrow.SetNextState( ControllGuideArrow.STATE.ACTIVE );
+		}
 	}
 
 	static AreaControll CreateArea( string name, Vector3 pos )

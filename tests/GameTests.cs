@@ -104,6 +104,7 @@ public class GameTests
 			play.Do("frames 5");
 			Assert.True(EnemyManager.GetCountEnemy() > 0);
 			Assert.True(FieldManager.mListArea[0].mObjectGateB.activeSelf);
+			Assert.False(play.Active("HudLabelGuideArrow"));
 		}
 	}
 
