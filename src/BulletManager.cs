@@ -51,12 +51,13 @@ public class BulletManager : MonoBehaviour {
 	void FixedUpdate() {
 		for( int i = mListBullet.Count - 1; 0 <= i; i-- ) {
 			Bullet bullet = mListBullet[i];
-			bullet.mObject.transform.position += bullet.mVector;
-			bullet.mDistance += mListSpeed[(int)bullet.mId];
 			if( Hit( bullet ) || mListRange[(int)bullet.mId] < bullet.mDistance ) {
 				Destroy( bullet.mObject );
 				mListBullet.RemoveAt( i );
+				continue;
 			}
+			bullet.mObject.transform.position += bullet.mVector;
+			bullet.mDistance += mListSpeed[(int)bullet.mId];
 		}
 	}
 

@@ -59,8 +59,12 @@ public class PlayerTests
 		using (Play play = Play.Game(() => { GameData.SetItemData(GameData.ITEM_TYPE.ARM_L, 2, 3); GameData.SetEquipment(GameData.ITEM_TYPE.ARM_L, 2); }))
 		{
 			Assert.Equal(WeaponManager.GetWeaponData(2).mAmmoCapacity[2], play.Player.mWeapon.GetAmmoCapacity());
+			// point-blank: the robot stands where the bullets start
+			EnemyControll robot = play.Spawn(EnemyManager.ID.C00_ROBOT, 0.7f);
 			play.Do("press ButtonL");
 			Assert.Equal(5, CountNamed("bullet"));
+			play.Do("frames 2");
+			Assert.True(robot.mLife < robot.mLifeMax);
 		}
 	}
 
