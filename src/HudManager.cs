@@ -61,7 +61,6 @@ public class HudManager : MonoBehaviour {
 		mUILabelKillCount = GameObject.Find( "HudLabelKillCount" ).GetComponent<UILabel>();
 		mObjLabelScoreRateUp = GameObject.Find( "HudLabelScoreRateUp" );
 		mObjLabelItemDropRateUp = GameObject.Find( "HudLabelItemDropRateUp" );
-		UpdateLabelKillCount();
 	}
 
 	void Update() {
