@@ -173,6 +173,7 @@ public class StoreItemSword : StoreItem
                 tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
                 mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
                 sprite_button.spriteName = "button_b_use";
+                sprite_button.color = new Color(1f, 1f, 1f);
                 sprite_action.color = new Color(1f, 1f, 1f);
             }
         }
