@@ -119,6 +119,11 @@ public class JoystickNGUI : MonoBehaviour {
 	/// </summary>
 	private void CalcStickDegrees () {
 		var dist = this.CalcDistance();
+		// At the centre there is no direction; the stick reads 0 as it does when reset.
+		if (dist == 0) {
+			this.mStickDegrees = 0;
+			return;
+		}
 		var x = UICamera.currentTouch.pos.x - this.mDefaultScreenPos.x;
 		var y = UICamera.currentTouch.pos.y - this.mDefaultScreenPos.y;
 		// Asin of y/dist gives -90..90; folding by the sign of x yields 0 up, 90 right, -90 left.
