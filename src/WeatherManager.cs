@@ -38,7 +38,7 @@ public class WeatherManager : MonoBehaviour
 
         mLightIntensity = mLight.intensity;
         mLightColor = mLight.color;
-        mBackGroundColor = mLight.color;
+        mBackGroundColor = mCamera.backgroundColor;
         mIsActive = true;
     }
 
