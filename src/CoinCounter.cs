@@ -25,7 +25,7 @@ public class CoinCounter
 	public void Add( int param )
 	{
 		mCount += param;
-		SetTarget(mCount);
+		SetTarget(mTarget + param);
 	}
 	
 	public void SetTarget(int target, int timer = 30)
