@@ -37,7 +37,7 @@ public class CoinCounter
 		{
 			// Integer division: a gap smaller than timer gives a step of 0, e.g. 20/30 = 0, and
 			// Run then jumps straight to the target.
-			mPower = (int)(mTarget - mCount) / timer;
+			mPower = (mTarget - mCount) / timer;
 		}
 	}
 	

@@ -48,7 +48,7 @@ public class EnemyControllBoss : EnemyControll {
 		break;
 		case STATE_ATTACK:
 			// The hit flag is reset on every swing, so each swing can land only once.
-			mAnime.PlayAnime((AnimationManager.ID)mData.mAttackAnimeId, 0);
+			mAnime.PlayAnime(mData.mAttackAnimeId, 0);
 			mSword.mIsAttackHit = false;
 		break;
 		case STATE_DOWN:

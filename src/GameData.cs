@@ -396,7 +396,7 @@ public class GameData
 		{
 			// Stored value 1 (bought) maps to L00 and 5 maps to L04. A stored value of 0 also
 			// yields L00.
-			lv = (LEVEL)Enum.ToObject( typeof(LEVEL), data - 1 );
+			lv = (LEVEL)( data - 1 );
 		}
 
 		return lv;
@@ -587,9 +587,7 @@ public class GameData
 		// color must be 0..31. IsPurchaseMachineColor does not mask it the way SetItemData does.
 		int value = 1 << color;
 
-		bool val = ( (bit & value) == value );
-
-		return val;
+		return ( (bit & value) == value );
 	}
 
 	public static bool UseItemConsume( ITEM_CONSUME id )
@@ -632,7 +630,7 @@ public class GameData
 	 
 	public static bool IsRegisteredCode()
 	{
-		if( mRegisteredCode == (int)1 )
+		if( mRegisteredCode == 1 )
 		{
 			return true;
 		}

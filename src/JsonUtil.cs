@@ -17,9 +17,7 @@ public class JsonUtil
 		
 		// Serializes through JsonFx's JsonWriter, so the output follows JsonFx rules rather than
 		// Unity's JsonUtility.
-		string objectJsonString  = JsonWriter.Serialize(objectValue);
-		
-		return objectJsonString;
+		return JsonWriter.Serialize(objectValue);
 	}
 	
 	
@@ -28,9 +26,7 @@ public class JsonUtil
 		
 		// Mismatched JSON is handled by JsonReader, not here; nothing is caught or checked before
 		// returning.
-		T objectValue  = JsonReader.Deserialize<T>(jsonString);
-		
-		return objectValue;
+		return JsonReader.Deserialize<T>(jsonString);
 		
 	}
 }

@@ -10,7 +10,6 @@ public class StoreItemCoin : StoreItem
 	/** セットアップ */
 	public void Setup()
 	{
-		StoreData mStoreData = this.mStoreData;
 		UIFont mFontText = StoreManager.mFontText;
 		UIFont mFontCoin = StoreManager.mFontCoin;
 		UIAtlas mAtlas = StoreManager.mAtlas;

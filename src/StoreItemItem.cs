@@ -3,7 +3,7 @@ using UnityEngine;
 /** アイテム */
 public class StoreItemItem : StoreItem
 {
-	UnityEngine.GameObject mObjSpriteButtonAction;
+	GameObject mObjSpriteButtonAction;
 	UILabel mUILabelStock;
 
 	public StoreItemItem(){}

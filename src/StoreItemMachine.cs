@@ -363,8 +363,7 @@ public class StoreItemMachine : StoreItem
 	//------------------------------------------------------------
 	private string GetSpriteNameScreenShot( int colorIndex )
 	{
-		string name	= string.Format( "{0}_{1:00}", mStoreData.mSpriteName, colorIndex );
-		return	name;
+		return string.Format( "{0}_{1:00}", mStoreData.mSpriteName, colorIndex );
 	}
 
 	//------------------------------------------------------------

@@ -32,7 +32,6 @@ public class StoreItemPowerup : StoreItem
 	/** セットアップ */
 	public void Setup()
 	{
-		StoreData mStoreData = this.mStoreData;
 		UIFont mFontText = StoreManager.mFontText;
 		UIFont mFontCoin = StoreManager.mFontCoin;
 		UIAtlas mAtlas = StoreManager.mAtlas;

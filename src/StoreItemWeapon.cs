@@ -41,10 +41,8 @@ public class StoreItemWeapon : StoreItem
         UIFont fontCoin = StoreManager.mFontCoin;
         UIAtlas atlas   = StoreManager.mAtlas;
 
-        GameData.ITEM_TYPE tempType   = GameData.ITEM_TYPE.ARM_L;
-        int                tempIndex  = mStoreData.mIndex;
         // Ownership is read here as ITEM_TYPE.ARM_L, not as mStoreData.mType.
-        int                itemStatus = GameData.GetItemData(tempType, tempIndex);
+        int itemStatus = GameData.GetItemData(GameData.ITEM_TYPE.ARM_L, mStoreData.mIndex);
 
         GameObject rootObj = gameObject;
 
