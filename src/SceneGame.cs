@@ -272,7 +272,7 @@ public class SceneGame : SceneBase {
 					SetNextState(STATE_PAUSE);
 				
 				//game over
-				} else if ( mPlayerControll.GetState() == 5 && mPlayerControll.mLife <= 0.0f) {
+				} else if ( mPlayerControll.GetState() == PlayerControll.STATE_DEAD && mPlayerControll.mLife <= 0.0f) {
 					SetNextState(STATE_KO);
 					
 				//tutorial
@@ -424,8 +424,8 @@ public class SceneGame : SceneBase {
 	
 	private void OnNguiButtonResultShop() {
 		SoundManager.Play( SoundManager.SE.YES );
-		// Opens the menu at start state 1 rather than its default.
-		SceneMenu.SetStateStart( 1 );
+		// Opens the menu in the shop rather than the title.
+		SceneMenu.SetStateStart( SceneMenu.STATE_SHOP );
 		LoadScene( "SceneMenu" );
 	}
 	

@@ -19,7 +19,7 @@ public class MenuTests
 			Assert.True(GameParam.IsSurvivalMode());
 			play.Do("click PauseButtonRestart");
 			Assert.True(GameParam.IsSurvivalMode());
-			SceneMenu.SetStateStart(1);
+			SceneMenu.SetStateStart(SceneMenu.STATE_SHOP);
 			play.Do("click PauseButtonRestart");
 		}
 		using (Play play = new Play("SceneMenu", before: () => SceneMenu.SetStateStart(SceneMenu.STATE_SHOP)))
@@ -34,7 +34,7 @@ public class MenuTests
 	[Fact]
 	public void CategoriesSwitchListsAndTitle()
 	{
-		using (Play play = new Play("SceneMenu", before: () => SceneMenu.SetStateStart(1)))
+		using (Play play = new Play("SceneMenu", before: () => SceneMenu.SetStateStart(SceneMenu.STATE_SHOP)))
 		{
 			UISprite title = play.Find<UISprite>("SpriteTitleCategory");
 			play.Do("click ButtonCategoryWeapon");
