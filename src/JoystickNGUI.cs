@@ -22,7 +22,7 @@ public class JoystickNGUI : MonoBehaviour {
 	
 	private Vector3 mDefaultWorldPos;
 	private Vector3 mDefaultScreenPos;
-	private SphereCollider mColiider;
+	private SphereCollider mCollider;
 	
 	private bool mEnabled;
 	
@@ -41,14 +41,14 @@ public class JoystickNGUI : MonoBehaviour {
 	void Start () {
 		this.mDefaultWorldPos = this.transform.position;
 		this.mDefaultScreenPos = this.cam.WorldToScreenPoint(this.transform.position);
-		this.mColiider = this.GetComponent<SphereCollider>();
-		if (this.mColiider == null) {
-			this.mColiider = this.gameObject.AddComponent<SphereCollider>();
+		this.mCollider = this.GetComponent<SphereCollider>();
+		if (this.mCollider == null) {
+			this.mCollider = this.gameObject.AddComponent<SphereCollider>();
 		}
 		// The radius is in local units, so dividing by scale x keeps the touch area
 		// MovableDistance wide on screen.
 		var r = this.MovableDistance / this.transform.localScale.x;
-		this.mColiider.radius = r;
+		this.mCollider.radius = r;
 		
 		this.mEnabled = false;
 		

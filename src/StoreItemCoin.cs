@@ -10,15 +10,15 @@ public class StoreItemCoin : StoreItem
 	/** セットアップ */
 	public void Setup()
 	{
-		UIFont mFontText = StoreManager.mFontText;
-		UIFont mFontCoin = StoreManager.mFontCoin;
-		UIAtlas mAtlas = StoreManager.mAtlas;
+		UIFont fontText = StoreManager.mFontText;
+		UIFont fontCoin = StoreManager.mFontCoin;
+		UIAtlas atlas = StoreManager.mAtlas;
 
 		GameObject objParent = this.transform.gameObject;
 
 		GameObject objSpriteFrame =
 			UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SIMPLE,
 										0,
 										new Vector3( 0, 0, 0 ),
@@ -32,7 +32,7 @@ public class StoreItemCoin : StoreItem
 		// 型番
 		GameObject objSpriteTitle =
 			UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SLICED,
 										1,
 										new Vector3( 0, 180, 0 ),
@@ -46,7 +46,7 @@ public class StoreItemCoin : StoreItem
 
 				GameObject objLabelName =
 					UtilNgui.CreateLabelSimple(
-						mFontText,
+						fontText,
 						48,
 						new Vector3( 0, 180, 0 ),
 						2,
@@ -58,7 +58,7 @@ public class StoreItemCoin : StoreItem
 
 				GameObject objLabelDescription =
 					UtilNgui.CreateLabel(
-						mFontText,
+						fontText,
 						36,
 						new Vector3( -196, 44, 0 ),
 						2,
@@ -72,7 +72,7 @@ public class StoreItemCoin : StoreItem
 						Color.black
 					);
 
-				GameObject objLableCoin =
+				GameObject objLabelCoin =
 					UtilNgui.CreateLabelSimple(
 						StoreManager.mFontCoin,
 						64,
@@ -86,7 +86,7 @@ public class StoreItemCoin : StoreItem
 
 					GameObject objSpriteCoin =
 						UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SIMPLE,
 										3,
 										new Vector3( -208, -144, 0 ),
@@ -101,7 +101,7 @@ public class StoreItemCoin : StoreItem
 				// this component rather than a component on the button.
 				GameObject objSpriteButton =
 					UtilNgui.CreateButton(
-						mAtlas,
+						atlas,
 						2,
 						new Vector3( 126, -140, 0 ),
 						"ButtonBuy",

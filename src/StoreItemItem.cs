@@ -12,10 +12,10 @@ public class StoreItemItem : StoreItem
 	/** セットアップ */
 	public void Setup()
 	{
-		UIFont mFontText = StoreManager.mFontText;
-		UIFont mFontStock = StoreManager.mFontStock;
-		UIFont mFontCoin = StoreManager.mFontCoin;
-		UIAtlas mAtlas = StoreManager.mAtlas;
+		UIFont fontText = StoreManager.mFontText;
+		UIFont fontStock = StoreManager.mFontStock;
+		UIFont fontCoin = StoreManager.mFontCoin;
+		UIAtlas atlas = StoreManager.mAtlas;
 
 		GameObject objParent = this.transform.gameObject;
 
@@ -25,7 +25,7 @@ public class StoreItemItem : StoreItem
 
 		GameObject objSpriteFrame =
 			UtilNgui.CreateSprite(
-					mAtlas,
+					atlas,
 					UtilNgui.SPRITE_TYPE.SIMPLE,
 					0,
 					new Vector3( 0, 0, 0 ),
@@ -38,7 +38,7 @@ public class StoreItemItem : StoreItem
 
 		GameObject objSpriteTitle =
 			UtilNgui.CreateSprite(
-					mAtlas,
+					atlas,
 					UtilNgui.SPRITE_TYPE.SLICED,
 					1,
 					new Vector3( 0, 176, 0 ),
@@ -51,7 +51,7 @@ public class StoreItemItem : StoreItem
 
 				GameObject objLabelName =
 					UtilNgui.CreateLabelSimple(
-						mFontText,
+						fontText,
 						48,
 						new Vector3( 0, 176, 0 ),
 						2,
@@ -61,7 +61,7 @@ public class StoreItemItem : StoreItem
 						objParent
 					);
 
-				GameObject objLableCoin =
+				GameObject objLabelCoin =
 					UtilNgui.CreateLabelSimple(
 						StoreManager.mFontCoin,
 						64,
@@ -75,7 +75,7 @@ public class StoreItemItem : StoreItem
 
 					GameObject objSpriteCoin =
 						UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SIMPLE,
 										3,
 										new Vector3( -208, -160, 0 ),
@@ -93,7 +93,7 @@ public class StoreItemItem : StoreItem
 
 					GameObject objSpriteStock =
 						UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SIMPLE,
 										1,
 										new Vector3( 0, 0, 0 ),
@@ -105,7 +105,7 @@ public class StoreItemItem : StoreItem
 					// The "{0:000}" format pads the count to three digits, e.g. 7 shows as "007";
 					// values of 1000 or more show in full.
 					GameObject objLabelStock =	UtilNgui.CreateLabelSimple(
-						mFontStock,
+						fontStock,
 						32,
 						new Vector3( 80, 0, 0 ),
 						2,
@@ -117,7 +117,7 @@ public class StoreItemItem : StoreItem
 
 				GameObject objLabelDescription =
 					UtilNgui.CreateLabel(
-						mFontText,
+						fontText,
 						24,
 						new Vector3( -196, 44, 0 ),
 						2,
@@ -136,7 +136,7 @@ public class StoreItemItem : StoreItem
 				// card component.
 				GameObject objSpriteButton =
 					UtilNgui.CreateButton(
-						mAtlas,
+						atlas,
 						2,
 						new Vector3( 128, -160, 0 ),
 						"ButtonBuy",
@@ -197,7 +197,7 @@ public class StoreItemItem : StoreItem
 	public override void UpdateStatus()
 	{
 		int itemStock					= GameData.GetItemData( mStoreData.mType, mStoreData.mIndex );
-		UIButton			buttonCtrl1	= mObjSpriteButtonAction.GetComponent<UIButton>();
+		UIButton			buttonCtrl	= mObjSpriteButtonAction.GetComponent<UIButton>();
 		UISprite			buttonSprite	= mObjSpriteButtonAction.GetComponentInChildren<UISprite>();
 		buttonSprite.spriteName = "button_b_buy_off";
 
@@ -205,13 +205,13 @@ public class StoreItemItem : StoreItem
 		if ( itemStock >= GameParam.MAX_ITEM_NUM )
 		{
 			mObjSpriteButtonAction.SetActive(true);
-			buttonCtrl1.isEnabled = false;
+			buttonCtrl.isEnabled = false;
 			buttonSprite.spriteName = "button_b_buy_off";
 			buttonSprite.color = new Color( 0.5f, 0.5f, 0.5f );
 		}
 		else
 		{
-			buttonCtrl1.isEnabled = true;
+			buttonCtrl.isEnabled = true;
 			buttonSprite.spriteName = "button_b_buy_off";
 			buttonSprite.color = Color.white;
 		}

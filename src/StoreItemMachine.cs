@@ -41,9 +41,9 @@ public class StoreItemMachine : StoreItem
 		// UpdateStatus has to run before the first purchase click.
 		this.mPurchaseCoin	= 0;
 
-		UIFont mFontText = StoreManager.mFontText;
-		UIFont mFontCoin = StoreManager.mFontCoin;
-		UIAtlas mAtlas = StoreManager.mAtlas;
+		UIFont fontText = StoreManager.mFontText;
+		UIFont fontCoin = StoreManager.mFontCoin;
+		UIAtlas atlas = StoreManager.mAtlas;
 		this.mSelectColor = GameData.GetEquipmentColor( mStoreData.mIndex );
 
 		GameParam.MachineData machineData	= GameParam.mMachineData[ mStoreData.mIndex ];
@@ -53,7 +53,7 @@ public class StoreItemMachine : StoreItem
 
 		GameObject objSpriteFrame =
 			UtilNgui.CreateSprite(
-					mAtlas,
+					atlas,
 					UtilNgui.SPRITE_TYPE.SIMPLE,
 					0,
 					new Vector3( 0, 0, 0 ),
@@ -66,7 +66,7 @@ public class StoreItemMachine : StoreItem
 
 				GameObject objLabelDescription =
 					UtilNgui.CreateLabel(
-						mFontText,
+						fontText,
 						24,
 						new Vector3( ( 0-90), 96, 0 ),
 						2,
@@ -107,7 +107,7 @@ public class StoreItemMachine : StoreItem
 
 						GameObject objSpriteFrameMobility =
 							UtilNgui.CreateSprite(
-											mAtlas,
+											atlas,
 											UtilNgui.SPRITE_TYPE.SIMPLE,
 											2,
 											Vector3.zero,
@@ -118,7 +118,7 @@ public class StoreItemMachine : StoreItem
 											);
 						GameObject objSpriteFrameArmor =
 							UtilNgui.CreateSprite(
-											mAtlas,
+											atlas,
 											UtilNgui.SPRITE_TYPE.SIMPLE,
 											2,
 											Vector3.zero,
@@ -129,7 +129,7 @@ public class StoreItemMachine : StoreItem
 											);
 						GameObject objSpriteFrameColor =
 							UtilNgui.CreateSprite(
-											mAtlas,
+											atlas,
 											UtilNgui.SPRITE_TYPE.SIMPLE,
 											2,
 											Vector3.zero,
@@ -142,7 +142,7 @@ public class StoreItemMachine : StoreItem
 
 
 						GameObject objSpriteMobilityLogo	= UtilNgui.CreateSprite(
-								mAtlas,
+								atlas,
 								UtilNgui.SPRITE_TYPE.SIMPLE,
 								3,
 								new Vector3( 0 - 116, 0, 0 ),
@@ -153,7 +153,7 @@ public class StoreItemMachine : StoreItem
 								);
 						objSpriteMobilityLogo.transform.localScale = new Vector3( 84, 28, 1 );
 						GameObject objSpriteArmorLogo	= UtilNgui.CreateSprite(
-								mAtlas,
+								atlas,
 								UtilNgui.SPRITE_TYPE.SIMPLE,
 								3,
 								new Vector3( 0 - 116, 0, 0 ),
@@ -172,7 +172,7 @@ public class StoreItemMachine : StoreItem
 						{
 							GameObject objSpriteMobilityPoint	=
 								UtilNgui.CreateSprite(
-												mAtlas,
+												atlas,
 												UtilNgui.SPRITE_TYPE.SIMPLE,
 												3,
 												new Vector3( 0 + ( i * 42 ), 0, 0 ),
@@ -187,7 +187,7 @@ public class StoreItemMachine : StoreItem
 						{
 							GameObject objSpriteArmorPoint	=
 								UtilNgui.CreateSprite(
-												mAtlas,
+												atlas,
 												UtilNgui.SPRITE_TYPE.SIMPLE,
 												3,
 												new Vector3( 0 + ( i * 42 ), 0, 0 ),
@@ -202,7 +202,7 @@ public class StoreItemMachine : StoreItem
 						// though they sit under the colour frame.
 						GameObject objSpriteButtonColorA =
 							UtilNgui.CreateButton(
-								mAtlas,
+								atlas,
 								4,
 								new Vector3( 0 - 118, 0, 0 ),
 								"ButtonColorA",
@@ -212,7 +212,7 @@ public class StoreItemMachine : StoreItem
 								objParent );
 						GameObject objSpriteButtonColorB =
 							UtilNgui.CreateButton(
-								mAtlas,
+								atlas,
 								4,
 								new Vector3( 0, 0, 0 ),
 								"ButtonColorB",
@@ -222,7 +222,7 @@ public class StoreItemMachine : StoreItem
 								objParent );
 						GameObject objSpriteButtonColorC =
 							UtilNgui.CreateButton(
-								mAtlas,
+								atlas,
 								4,
 								new Vector3( 0 + 118, 0, 0 ),
 								"ButtonColorC",
@@ -233,7 +233,7 @@ public class StoreItemMachine : StoreItem
 
 				GameObject objSpriteTitle =
 					UtilNgui.CreateSprite(
-					mAtlas,
+					atlas,
 					UtilNgui.SPRITE_TYPE.SLICED,
 					1,
 					new Vector3( 0, 176, 0 ),
@@ -280,7 +280,7 @@ public class StoreItemMachine : StoreItem
 
 					GameObject objSpriteCoin =
 						UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SIMPLE,
 										3,
 										new Vector3( 0 , 0, 0 ),
@@ -298,7 +298,7 @@ public class StoreItemMachine : StoreItem
 												);
 
 					GameObject objSpriteStatusFrame	= UtilNgui.CreateSprite(
-											mAtlas,
+											atlas,
 											UtilNgui.SPRITE_TYPE.SIMPLE,
 											2,
 											new Vector3( 0, 0, 0 ),
@@ -312,7 +312,7 @@ public class StoreItemMachine : StoreItem
 					// colour needs its own atlas sprite; see GetSpriteNameScreenShot.
 					string screenShotSpriteName	=GetSpriteNameScreenShot( this.mSelectColor );
 					GameObject objSpriteScreenShot	= UtilNgui.CreateSprite(
-											mAtlas,
+											atlas,
 											UtilNgui.SPRITE_TYPE.SIMPLE,
 											1,
 											new Vector3( 0, 0, 0 ),
@@ -325,11 +325,11 @@ public class StoreItemMachine : StoreItem
 
 
 				int					itemStock	= GameData.GetItemData( mStoreData.mType, mStoreData.mIndex );
-				string				bottonColor	= (itemStock>0)?("button_"):("button_b_buy_off");
+				string				buttonSpriteName	= (itemStock>0)?("button_"):("button_b_buy_off");
 
 				GameObject objSpriteButton =
 					UtilNgui.CreateButton(
-						mAtlas,
+						atlas,
 						2,
 						new Vector3( 128+44, 0-160, 0 ),
 						"ButtonBuy",
@@ -373,9 +373,9 @@ public class StoreItemMachine : StoreItem
 		Debug.Log( "OnButtonAction : " + this.mStoreData );
 
 		int		itemStock		= GameData.GetItemData( mStoreData.mType, mStoreData.mIndex );
-		bool	iPurchaseColor	= GameData.IsPurchaseMachineColor( mStoreData.mIndex, mSelectColor );
+		bool	isPurchaseColor	= GameData.IsPurchaseMachineColor( mStoreData.mIndex, mSelectColor );
 
-		if ( itemStock == 0 || iPurchaseColor == false )
+		if ( itemStock == 0 || isPurchaseColor == false )
 		{
 			bool	result	= false;
 			if ( itemStock == 0 )
@@ -479,7 +479,7 @@ public class StoreItemMachine : StoreItem
 		int		equipment	= GameData.GetEquipment( mStoreData.mType );
 
 		int		colorIndex	= GameData.GetEquipmentColor( mStoreData.mIndex );
-		bool	iPurchaseColor	= GameData.IsPurchaseMachineColor( mStoreData.mIndex, mSelectColor );
+		bool	isPurchaseColor	= GameData.IsPurchaseMachineColor( mStoreData.mIndex, mSelectColor );
 
 		UILabel	uiLabelCoin		= objLabelCoin.GetComponent<UILabel>();
        	// The price is read again on every refresh, so switching colour changes both the price
@@ -490,27 +490,27 @@ public class StoreItemMachine : StoreItem
 
 		UISprite				screenShotCtrl 	= mObjSpriteScreenshot.GetComponent<UISprite>();
 		Debug.Log( "name" + mStoreData.mItemName + " idx:" + mStoreData.mIndex + " equipment:" + equipment );
-		Debug.Log( "color" + iPurchaseColor + " selectcolor:" + mSelectColor );
+		Debug.Log( "color" + isPurchaseColor + " selectcolor:" + mSelectColor );
 
 		// On a card for a vehicle that is not equipped, an unowned colour selection falls back to
 		// the stored colour, and that colour is treated as owned.
-		if ( (mStoreData.mIndex != equipment) && (iPurchaseColor == false) )
+		if ( (mStoreData.mIndex != equipment) && (isPurchaseColor == false) )
 		{
 			mSelectColor = GameData.GetEquipmentColor( mStoreData.mIndex );
-			iPurchaseColor = true;
+			isPurchaseColor = true;
 			screenShotCtrl.spriteName = GetSpriteNameScreenShot( this.mSelectColor );
 		}
 
 		screenShotCtrl.spriteName = GetSpriteNameScreenShot( this.mSelectColor );
 
 		UISprite	statusCtrl		= mObjSpriteStatusIcon.GetComponent<UISprite>();
-		UIButton	buttonCtrl1		= mObjSpriteButtonAction.GetComponent<UIButton>();
-		UISprite	buttonCtrl2		= mObjSpriteButtonAction.GetComponentInChildren<UISprite>();
+		UIButton	buttonCtrl		= mObjSpriteButtonAction.GetComponent<UIButton>();
+		UISprite	buttonSprite		= mObjSpriteButtonAction.GetComponentInChildren<UISprite>();
 		UIAtlas.Sprite	spriteInfo	= null;
 
 
 		// 取得していない or 現在選択中の機体だが色を持っていない
-		if ( ( itemStock == 0 ) || ( iPurchaseColor == false ) )
+		if ( ( itemStock == 0 ) || ( isPurchaseColor == false ) )
 		{
 			if ( itemStock == 0 )
 			{
@@ -525,31 +525,31 @@ public class StoreItemMachine : StoreItem
 				mButtonColorC.isEnabled = true;
 			}
 			mObjSpriteButtonAction.SetActive(true);
-			buttonCtrl1.isEnabled = true;
+			buttonCtrl.isEnabled = true;
 			statusCtrl.spriteName = "locked";
 			spriteInfo	= StoreManager.mAtlas.GetSprite( statusCtrl.spriteName );
 			// The status icon is resized to the sprite's outer size, because "locked" and "active"
 			// can have different dimensions.
 			mObjSpriteStatusIcon.transform.localScale = new Vector3( spriteInfo.outer.width, spriteInfo.outer.height, 0 );
 			statusCtrl.color = Color.white;
-			buttonCtrl2.spriteName = "button_b_buy_off";
+			buttonSprite.spriteName = "button_b_buy_off";
 
 			screenShotCtrl.color	= new Color( 0.5f, 0.5f, 0.5f );
 
 		}
 		// 取得していて現在選択中の場合
-		else if ( ( iPurchaseColor == true ) && ( mStoreData.mIndex == equipment ) )
+		else if ( ( isPurchaseColor == true ) && ( mStoreData.mIndex == equipment ) )
 		{
 			mButtonColorA.isEnabled = true;
 			mButtonColorB.isEnabled = true;
 			mButtonColorC.isEnabled = true;
 			mObjSpriteButtonAction.SetActive(true);
-			buttonCtrl1.isEnabled = false;
+			buttonCtrl.isEnabled = false;
 			statusCtrl.spriteName = "active";
 			statusCtrl.color = Color.white;
 			spriteInfo	= StoreManager.mAtlas.GetSprite( statusCtrl.spriteName );
 			mObjSpriteStatusIcon.transform.localScale = new Vector3( spriteInfo.outer.width, spriteInfo.outer.height, 0 );
-			buttonCtrl2.spriteName = "button_b_use";
+			buttonSprite.spriteName = "button_b_use";
 
 			screenShotCtrl.color	= new Color( 1, 1, 1 );
 		}
@@ -563,14 +563,14 @@ public class StoreItemMachine : StoreItem
 				mButtonColorC.isEnabled = false;
 			}
 			mObjSpriteButtonAction.SetActive(true);
-			buttonCtrl1.isEnabled = true;
+			buttonCtrl.isEnabled = true;
 			statusCtrl.spriteName = "active";
 			// Colour.clear hides the "active" icon, leaving only the "use" button for an owned
 			// vehicle that is not equipped.
 			statusCtrl.color = Color.clear;
 			spriteInfo	= StoreManager.mAtlas.GetSprite( statusCtrl.spriteName );
 			mObjSpriteStatusIcon.transform.localScale = new Vector3( spriteInfo.outer.width, spriteInfo.outer.height, 0 );
-			buttonCtrl2.spriteName = "button_b_use";
+			buttonSprite.spriteName = "button_b_use";
 
 			screenShotCtrl.color	= new Color( 1, 1, 1 );
 		}

@@ -32,15 +32,15 @@ public class StoreItemPowerup : StoreItem
 	/** セットアップ */
 	public void Setup()
 	{
-		UIFont mFontText = StoreManager.mFontText;
-		UIFont mFontCoin = StoreManager.mFontCoin;
-		UIAtlas mAtlas = StoreManager.mAtlas;
+		UIFont fontText = StoreManager.mFontText;
+		UIFont fontCoin = StoreManager.mFontCoin;
+		UIAtlas atlas = StoreManager.mAtlas;
 
 		GameObject objParent = this.transform.gameObject;
 
 		GameObject objSpriteFrame =
 			UtilNgui.CreateSprite(
-				mAtlas,
+				atlas,
 				UtilNgui.SPRITE_TYPE.SIMPLE,
 				0,
 				new Vector3( 0, 0, 0 ),
@@ -54,7 +54,7 @@ public class StoreItemPowerup : StoreItem
 		// 型番
 		GameObject objSpriteTitle =
 			UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SLICED,
 										1,
 										new Vector3( 0, 176, 0 ),
@@ -67,7 +67,7 @@ public class StoreItemPowerup : StoreItem
 
 				GameObject objLabelName =
 					UtilNgui.CreateLabelSimple(
-						mFontText,
+						fontText,
 						48,
 						new Vector3( 0, 176, 0 ),
 						2,
@@ -85,7 +85,7 @@ public class StoreItemPowerup : StoreItem
 
 
 						GameObject objSpriteFrameParam	= UtilNgui.CreateSprite(
-								mAtlas,
+								atlas,
 								UtilNgui.SPRITE_TYPE.SIMPLE,
 								2,
 								new Vector3( 0, 0, 0 ),
@@ -95,8 +95,8 @@ public class StoreItemPowerup : StoreItem
 								Color.white
 								);
 
-						GameObject objSpriteMobilityLogo	= UtilNgui.CreateSprite(
-								mAtlas,
+						GameObject objSpritePowerLogo	= UtilNgui.CreateSprite(
+								atlas,
 								UtilNgui.SPRITE_TYPE.SIMPLE,
 								3,
 								new Vector3( 0 - 116, 0, 0 ),
@@ -105,7 +105,7 @@ public class StoreItemPowerup : StoreItem
 								objFrameParam,
 								Color.white
 								);
-								objSpriteMobilityLogo.transform.localScale = new Vector3( 84, 28, 1 );
+								objSpritePowerLogo.transform.localScale = new Vector3( 84, 28, 1 );
 
 				GameObject objFrameLevelPoint =
 					UtilNgui.CreateObject(
@@ -116,12 +116,12 @@ public class StoreItemPowerup : StoreItem
 
 						// Exactly five stars are created, matching the maximum level of 5 and the
 						// length of mHyperCostList.
-						GameObject[] objSpriteMobilityPoints = new GameObject[5];
+						GameObject[] objSpriteLevelPoints = new GameObject[5];
 						for ( int i = 0; i < 5; i++ )
 						{
-							objSpriteMobilityPoints[i]	=
+							objSpriteLevelPoints[i]	=
 								UtilNgui.CreateSprite(
-												mAtlas,
+												atlas,
 												UtilNgui.SPRITE_TYPE.SIMPLE,
 												3,
 												new Vector3( 0 + ( i * 42 ), 0, 0 ),
@@ -156,7 +156,7 @@ public class StoreItemPowerup : StoreItem
 
 					GameObject objSpriteCoin =
 						UtilNgui.CreateSprite(
-										mAtlas,
+										atlas,
 										UtilNgui.SPRITE_TYPE.SIMPLE,
 										3,
 										new Vector3( 0 , 0, 0 ),
@@ -168,7 +168,7 @@ public class StoreItemPowerup : StoreItem
 
 				objDescription =
 					UtilNgui.CreateLabel(
-						mFontText,
+						fontText,
 						28,
 						new Vector3( 0 - 196, 064, 0 ),
 						2,
@@ -185,7 +185,7 @@ public class StoreItemPowerup : StoreItem
 
 				GameObject objSpriteButton =
 					UtilNgui.CreateButton(
-						mAtlas,
+						atlas,
 						2,
 						new Vector3( 128, 0-160, 0 ),
 						"ButtonBuy",
@@ -195,7 +195,7 @@ public class StoreItemPowerup : StoreItem
 						objParent );
 
 		mObjButtonAction	= objSpriteButton;
-		mObjListStar		= objSpriteMobilityPoints;
+		mObjListStar		= objSpriteLevelPoints;
 	}
 
 	//------------------------------------------------------------

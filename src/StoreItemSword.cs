@@ -51,7 +51,7 @@ public class StoreItemSword : StoreItem
         GameObject objSpriteScreenshot = UtilNgui.CreateSprite(atlas, UtilNgui.SPRITE_TYPE.SIMPLE, 1, new Vector3(-144, 0, 0), "SpriteScreenShot", itemSpriteName, rootObj, Color.white);
 
         // 8. Button Action
-        GameObject objGameTypesSelectButton = UtilNgui.CreateButton(atlas, 2, new Vector3(172, -160, 0), "ButtonBuy", "OnNguiButtonAction", "button_b_buy_off", rootObj, rootObj);
+        GameObject objButtonAction = UtilNgui.CreateButton(atlas, 2, new Vector3(172, -160, 0), "ButtonBuy", "OnNguiButtonAction", "button_b_buy_off", rootObj, rootObj);
 
         // 9. Item Status UI
         GameObject objFrameItemStatus = UtilNgui.CreateObject(new Vector3(-144, 0, 0), "objFrameItemStatus", rootObj);
@@ -61,7 +61,7 @@ public class StoreItemSword : StoreItem
         mObjSpriteScreenshot = objSpriteScreenshot;
         mObjSpriteStatusFrame = objFrameItemStatus;
         mObjSpriteStatusIcon = objSpriteItemStatus;
-        mObjSpriteButtonAction = objGameTypesSelectButton;
+        mObjSpriteButtonAction = objButtonAction;
     }
 
     public override void InitState()
@@ -84,9 +84,9 @@ public class StoreItemSword : StoreItem
 
         if (itemStatus == 0)
         {
-            bool flag = GameData.TryPurchaseItem(mStoreData.mType, mStoreData.mIndex, mStoreData.mCoin);
+            bool result = GameData.TryPurchaseItem(mStoreData.mType, mStoreData.mIndex, mStoreData.mCoin);
 
-            if (flag == true)
+            if (result == true)
             {
                 SoundManager.Play(SoundManager.SE.PURCHASE, 1.0f);
                 // Saves at once after a successful purchase so the spent coins and the ownership
@@ -123,12 +123,12 @@ public class StoreItemSword : StoreItem
         int itemStatus = GameData.GetItemData(mStoreData.mType, mStoreData.mIndex);
         int itemEquipment = GameData.GetEquipment(mStoreData.mType);
 
-        UISprite sprite_action = mObjSpriteScreenshot.GetComponent<UISprite>();
+        UISprite sprite_screenshot = mObjSpriteScreenshot.GetComponent<UISprite>();
         UISprite sprite_status = mObjSpriteStatusIcon.GetComponent<UISprite>();
         UIButton button_Action = mObjSpriteButtonAction.GetComponent<UIButton>();
         UISprite sprite_button = mObjSpriteButtonAction.GetComponentInChildren<UISprite>();
 
-        UIAtlas.Sprite tempSprite = null;
+        UIAtlas.Sprite spriteInfo = null;
 
         if (itemStatus == 0)
         {
@@ -137,14 +137,14 @@ public class StoreItemSword : StoreItem
             button_Action.isEnabled = true ;
             
             sprite_status.spriteName = "locked";
-            tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
+            spriteInfo = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
             // The icon is scaled to the atlas sprite's outer size after each sprite change so it
             // keeps its native pixel size.
-            mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
+            mObjSpriteStatusIcon.transform.localScale = new Vector3(spriteInfo.outer.width, spriteInfo.outer.height, 0);
             sprite_status.color = Color.white;
             sprite_button.spriteName = "button_b_buy_off";
             // A grey tint on the screenshot marks the item as not yet owned.
-            sprite_action.color = new Color(0.5f, 0.5f, 0.5f);
+            sprite_screenshot.color = new Color(0.5f, 0.5f, 0.5f);
         }
         else
         {
@@ -156,11 +156,11 @@ public class StoreItemSword : StoreItem
                 button_Action.isEnabled = false;
                 sprite_status.spriteName = "active";
                 sprite_status.color = Color.white;
-                tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
-                mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
+                spriteInfo = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
+                mObjSpriteStatusIcon.transform.localScale = new Vector3(spriteInfo.outer.width, spriteInfo.outer.height, 0);
                 sprite_button.spriteName = "button_b_use";
                 sprite_button.color = new Color(0.5f, 0.5f, 0.5f);
-                sprite_action.color = new Color(1f, 1f, 1f);
+                sprite_screenshot.color = new Color(1f, 1f, 1f);
             }
             else
             {
@@ -170,11 +170,11 @@ public class StoreItemSword : StoreItem
                 // The icon is set to "active" but made fully transparent, so owned but unequipped
                 // items show no badge.
                 sprite_status.color = Color.clear;
-                tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
-                mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
+                spriteInfo = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
+                mObjSpriteStatusIcon.transform.localScale = new Vector3(spriteInfo.outer.width, spriteInfo.outer.height, 0);
                 sprite_button.spriteName = "button_b_use";
                 sprite_button.color = new Color(1f, 1f, 1f);
-                sprite_action.color = new Color(1f, 1f, 1f);
+                sprite_screenshot.color = new Color(1f, 1f, 1f);
             }
         }
     }

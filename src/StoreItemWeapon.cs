@@ -80,7 +80,7 @@ public class StoreItemWeapon : StoreItem
         UtilNgui.CreateSprite(atlas, UtilNgui.SPRITE_TYPE.SIMPLE, 3, new Vector3(00, 00, 0), "SpriteMoneyCoin", "money_coin", objCoinFrame, Color.white);
 
         // 8. Button Action
-        GameObject objGameTypesSelectButton = UtilNgui.CreateButton(atlas, 2, new Vector3(172, -160, 0), "ButtonBuy", "OnNguiButtonAction", "button_b_buy_off", rootObj, rootObj);
+        GameObject objButtonAction = UtilNgui.CreateButton(atlas, 2, new Vector3(172, -160, 0), "ButtonBuy", "OnNguiButtonAction", "button_b_buy_off", rootObj, rootObj);
 
         // 7. Item Description
         GameObject objItemDescriptionLabel = UtilNgui.CreateLabel(fontText, 28, new Vector3(-90, 64, 0), 2, 360, "LableName", mStoreData.mDescription, rootObj, Color.yellow, UIWidget.Pivot.Left, UILabel.Effect.Outline, Color.black);
@@ -102,7 +102,7 @@ public class StoreItemWeapon : StoreItem
         mObjSpriteScreenshot = objSpriteScreenshot;
         mObjSpriteStatusFrame = objFrameItemStatus;
         mObjSpriteStatusIcon  = objSpriteItemStatus;
-        mObjButtonAction      = objGameTypesSelectButton;
+        mObjButtonAction      = objButtonAction;
 
         mObjListStar = objInstStar;
     }
@@ -126,7 +126,7 @@ public class StoreItemWeapon : StoreItem
     {
         Debug.Log("action : "+mStoreData.mType);
 
-        bool flag = false;
+        bool result = false;
 
         int itemStatus    = GameData.GetItemData(mStoreData.mType, mStoreData.mIndex);
         int itemEquipment = GameData.GetEquipment(mStoreData.mType);
@@ -135,9 +135,9 @@ public class StoreItemWeapon : StoreItem
         {
             // mPurchaseCoin is charged here rather than mStoreData.mCoin, so the price depends on
             // UpdateStatus having run first.
-            flag = GameData.TryPurchaseItem(mStoreData.mType, mStoreData.mIndex, mPurchaseCoin);
+            result = GameData.TryPurchaseItem(mStoreData.mType, mStoreData.mIndex, mPurchaseCoin);
 
-            if (flag == true)
+            if (result == true)
             {
                 SoundManager.Play(SoundManager.SE.PURCHASE, 1.0f);
                 GameData.Save();
@@ -156,9 +156,9 @@ public class StoreItemWeapon : StoreItem
                 // that state.
                 if (itemStatus < 5)
                 {
-                    flag = GameData.TryPurchaseLevelup(mStoreData.mType, mStoreData.mIndex, mPurchaseCoin);
+                    result = GameData.TryPurchaseLevelup(mStoreData.mType, mStoreData.mIndex, mPurchaseCoin);
 
-                    if (flag == true)
+                    if (result == true)
                     {
                         SoundManager.Play(SoundManager.SE.PURCHASE, 1.0f);
                         GameData.Save();
@@ -188,7 +188,7 @@ public class StoreItemWeapon : StoreItem
         int itemStatus    = GameData.GetItemData(mStoreData.mType, mStoreData.mIndex);
         int itemEquipment = GameData.GetEquipment(mStoreData.mType);
 
-        UISprite sprite_action   = mObjSpriteScreenshot.GetComponent<UISprite>();
+        UISprite sprite_screenshot   = mObjSpriteScreenshot.GetComponent<UISprite>();
         UISprite sprite_status   = mObjSpriteStatusIcon.GetComponent<UISprite>();
         UIButton button_Action   = mObjButtonAction.GetComponent<UIButton>();
         UISprite sprite_button   = mObjButtonAction.GetComponentInChildren<UISprite>();
@@ -206,7 +206,7 @@ public class StoreItemWeapon : StoreItem
             mPurchaseCoin = mWeaponCostList[mStoreData.mIndex][itemStatus];
         }
 
-        UIAtlas.Sprite tempSprite = null;
+        UIAtlas.Sprite spriteInfo = null;
 
         for (int i = 0; i < 5; i++)
         {
@@ -229,11 +229,11 @@ public class StoreItemWeapon : StoreItem
             mObjButtonAction.SetActive(true);
             button_Action.isEnabled = true;
             sprite_status.spriteName = "locked";
-            tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
-            mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
+            spriteInfo = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
+            mObjSpriteStatusIcon.transform.localScale = new Vector3(spriteInfo.outer.width, spriteInfo.outer.height, 0);
             sprite_status.color = Color.white;
             sprite_button.spriteName = "button_b_buy_off";
-            sprite_action.color = new Color(0.5f, 0.5f, 0.5f);
+            sprite_screenshot.color = new Color(0.5f, 0.5f, 0.5f);
         }
         else
         {
@@ -242,15 +242,15 @@ public class StoreItemWeapon : StoreItem
                 mObjButtonAction.SetActive(true);
                 sprite_status.spriteName = "active";
                 sprite_status.color = Color.white;
-                sprite_action.color = new Color(1f, 1f, 1f);
+                sprite_screenshot.color = new Color(1f, 1f, 1f);
 
                 // While it is still below five stars, the equipped weapon's button turns into a
                 // level-up button.
                 if (itemStatus < 5)
                 {
                     button_Action.isEnabled = true;
-                    tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
-                    mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
+                    spriteInfo = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
+                    mObjSpriteStatusIcon.transform.localScale = new Vector3(spriteInfo.outer.width, spriteInfo.outer.height, 0);
                     sprite_button.spriteName = "button_levelup_off";
                     sprite_button.color = new Color(1f, 1f, 1f);
                 }
@@ -258,8 +258,8 @@ public class StoreItemWeapon : StoreItem
                 {
                     // At full level the button is shown greyed and disabled as "use".
                     button_Action.isEnabled = false;
-                    tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
-                    mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
+                    spriteInfo = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
+                    mObjSpriteStatusIcon.transform.localScale = new Vector3(spriteInfo.outer.width, spriteInfo.outer.height, 0);
                     sprite_button.spriteName = "button_b_use";
                     sprite_button.color = new Color(0.5f, 0.5f, 0.5f);
                 }
@@ -272,11 +272,11 @@ public class StoreItemWeapon : StoreItem
                 // Owned but unequipped weapons hide the badge by making it transparent rather than
                 // deactivating it.
                 sprite_status.color = Color.clear;
-                tempSprite = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
-                mObjSpriteStatusIcon.transform.localScale = new Vector3(tempSprite.outer.width, tempSprite.outer.height, 0);
+                spriteInfo = StoreManager.mAtlas.GetSprite(sprite_status.spriteName);
+                mObjSpriteStatusIcon.transform.localScale = new Vector3(spriteInfo.outer.width, spriteInfo.outer.height, 0);
                 sprite_button.spriteName = "button_b_use";
                 sprite_button.color = new Color(1f, 1f, 1f);
-                sprite_action.color = new Color(1f, 1f, 1f);
+                sprite_screenshot.color = new Color(1f, 1f, 1f);
             }
         }
     }

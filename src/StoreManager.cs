@@ -293,34 +293,34 @@ public class StoreManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// ARM_L maps to weapons and ARM_R to swords; any other type leaves array null and nothing is
+	/// ARM_L maps to weapons and ARM_R to swords; any other type leaves items null and nothing is
 	/// updated.
 	/// </summary>
 	public static void UpdateStoreItemStatus(GameData.ITEM_TYPE type ) {
-		StoreItem[] array = null;
+		StoreItem[] items = null;
 		switch(type) {
 		case GameData.ITEM_TYPE.MACHINE:
-			array = mObjPanel.GetComponentsInChildren<StoreItemMachine>();
+			items = mObjPanel.GetComponentsInChildren<StoreItemMachine>();
 			break;
 		case GameData.ITEM_TYPE.ARM_L:
-			array = mObjPanel.GetComponentsInChildren<StoreItemWeapon>();
+			items = mObjPanel.GetComponentsInChildren<StoreItemWeapon>();
 			break;
 		case GameData.ITEM_TYPE.ARM_R:
-			array = mObjPanel.GetComponentsInChildren<StoreItemSword>();
+			items = mObjPanel.GetComponentsInChildren<StoreItemSword>();
 			break;
 		case GameData.ITEM_TYPE.POWERUP:
-			array = mObjPanel.GetComponentsInChildren<StoreItemPowerup>();
+			items = mObjPanel.GetComponentsInChildren<StoreItemPowerup>();
 			break;
 		case GameData.ITEM_TYPE.CONSUME:
-			array = mObjPanel.GetComponentsInChildren<StoreItemItem>();
+			items = mObjPanel.GetComponentsInChildren<StoreItemItem>();
 			break;
 		case GameData.ITEM_TYPE.COIN:
-			array = mObjPanel.GetComponentsInChildren<StoreItemCoin>();
+			items = mObjPanel.GetComponentsInChildren<StoreItemCoin>();
 			break;
 		}
 			
-		if(array != null) {
-			foreach(StoreItem comp in array) {
+		if(items != null) {
+			foreach(StoreItem comp in items) {
 				comp.UpdateStatus();
 			}
 		}

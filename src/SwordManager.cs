@@ -21,9 +21,9 @@ public class SwordManager : MonoBehaviour {
 
     void Awake() {
         TextAsset textAsset = Instantiate(Resources.Load("Editor/SwordData")) as TextAsset;
-        SwordData[] array = JsonReader.Deserialize<SwordData[]>(textAsset.text);
+        SwordData[] datas = JsonReader.Deserialize<SwordData[]>(textAsset.text);
         mSwordData.Clear();
-        mSwordData.AddRange (array);
+        mSwordData.AddRange (datas);
 
         mListObject = new List<GameObject>();
         foreach(SwordData item in mSwordData) {

@@ -14,17 +14,17 @@ public class WeaponManager : MonoBehaviour
         // Awake must run before any CreateWeapon or GetWeaponData call, since both index lists
         // filled here.
         TextAsset json = Instantiate(Resources.Load("Editor/WeaponData")) as TextAsset;
-        var arr = JsonReader.Deserialize<WeaponData[]>(json.text);
+        var datas = JsonReader.Deserialize<WeaponData[]>(json.text);
         mWeaponData.Clear();
-        mWeaponData.AddRange(arr);
+        mWeaponData.AddRange(datas);
 
         foreach (var data in mWeaponData)
         {
             // Each entry's mFilePath names a scene object; a missing one makes Find return null
             // and SetActive throws.
-            var w = GameObject.Find(data.mFilePath);
-            w.SetActive(false);
-            mListObject.Add(w);
+            var obj = GameObject.Find(data.mFilePath);
+            obj.SetActive(false);
+            mListObject.Add(obj);
         }
     }
 

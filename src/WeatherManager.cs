@@ -45,9 +45,9 @@ public class WeatherManager : MonoBehaviour
     private void Awake()
     {
         TextAsset json = Instantiate(Resources.Load("Editor/WeatherData")) as TextAsset;
-        var arr = JsonReader.Deserialize<WeatherData[]>(json.text);
+        var datas = JsonReader.Deserialize<WeatherData[]>(json.text);
         mWeatherData.Clear();
-        mWeatherData.AddRange(arr);
+        mWeatherData.AddRange(datas);
 
         mSpeed = WeatherManager.CHANGE_SPEED;
         mTimer = WeatherManager.CYCLE_TIME;
